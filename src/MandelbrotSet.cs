@@ -90,9 +90,9 @@ namespace MandelbrotLib
       mGy_Recip = RealNumber.CreateByDenominator(gy);
       mRx = mX1.Sub(mX0);
       mRy = mY1.Sub(mY0);
-      // Working precision is the largest fraction chunk count among the corners. If it is 0,
-      // RoundTo does nothing and values grow every iteration.
-      mPrecision = 0;
+      // Working precision is the largest fraction chunk count among the corners, and at least the
+      // one fraction chunk of the reciprocals, so RoundTo always bounds the values' length.
+      mPrecision = 1;
       mPrecision = Math.Max(mPrecision, x0.ChunksAfterDecimalPoint);
       mPrecision = Math.Max(mPrecision, y0.ChunksAfterDecimalPoint);
       mPrecision = Math.Max(mPrecision, x1.ChunksAfterDecimalPoint);
