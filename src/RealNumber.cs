@@ -922,7 +922,7 @@ namespace MandelbrotLib
       // 先放入前面较长部分
       {
         // <0部分
-        for (; i < lowdecpartlength; i++)
+        for (; i < lowdecpartlength && i < endlongie; i++)
         {
           result[i] = highdecpartarray[i];
         }
@@ -953,7 +953,7 @@ namespace MandelbrotLib
       }
       // 不同部分
       {
-        // <0部分，不可能
+        // Zero chunks between the operands when they do not overlap.
         for (; lowenendpos < 0; i++)
         {
           result[i] = carry;
@@ -1008,14 +1008,14 @@ namespace MandelbrotLib
         result = new uint[ecla + decb - deca];
         // 短的部分多出来的
         k = decb - deca;
-        // b has fraction chunks below a's lowest chunk. Each gives 0 - b[i] with a borrow into the
-        // next chunk.
+        // b has fraction chunks below a's lowest chunk (zero past b's end). Each gives
+        // 0 - b[i] - borrow, and borrows from the next chunk unless both are zero.
         for (i = 0; i < k; i++)
         {
           va = 0;
-          vb = b[i];
+          vb = i < eclb ? b[i] : 0;
           vret = vb + carry;
-          carry = 1;
+          carry = (vb | carry) == 0 ? 0u : 1;
           result[i] = va - vret;
         }
         // 较短的部分指针
@@ -1063,8 +1063,10 @@ namespace MandelbrotLib
         i++;
         ia++;
       }
-      // 最高位不等于0则保留
-      eclr = result[i - 1] > 0 ? i : i - 1;
+      // Zero chunks on top are dropped.
+      while (i > 0 && result[i - 1] == 0)
+        i--;
+      eclr = i;
     }
 
     /// <summary>

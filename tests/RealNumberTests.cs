@@ -10,6 +10,13 @@ namespace MandelbrotLib.Tests
       return RealNumber.CreateByNumerator(n);
     }
 
+    // 2^-80: one chunk lying three chunks after the point.
+    static RealNumber Tiny()
+    {
+      RealNumber r = RealNumber.CreateByDenominator(65536);
+      return r * r * r * r * r;
+    }
+
     [Fact]
     public void ArithmeticIsExact()
     {
@@ -91,6 +98,36 @@ namespace MandelbrotLib.Tests
       Assert.Equal("0", RealNumber.Zero.ToString());
       Assert.Equal(0.0, RealNumber.Zero.ToDouble());
       Assert.Equal(1.0 / 3, RealNumber.CreateByDenominator(3, 2).ToDouble(), 15);
+    }
+
+    [Fact]
+    public void SubtractionBorrowsOnlyWhenNeeded()
+    {
+      RealNumber quarter = RealNumber.CreateByDenominator(2) * RealNumber.CreateByDenominator(2);
+      Assert.Equal(RealNumber.CreateByDenominator(4) * 3, 1 - quarter);
+      Assert.Equal(N(11).Div(4), 3 + -quarter);
+    }
+
+    [Fact]
+    public void AddsAndSubtractsOperandsThatDoNotOverlap()
+    {
+      RealNumber tiny = Tiny();
+      string sum = "00000005.0000000000000000000100000000000000000000";
+      string difference = "00000004.ffffffffffffffffffff00000000000000000000";
+      Assert.Equal(sum, (N(5) + tiny).ToString());
+      Assert.Equal(sum, (tiny + 5).ToString());
+      Assert.Equal(difference, (N(5) - tiny).ToString());
+      Assert.Equal("-" + difference, (tiny - 5).ToString());
+      Assert.Equal("-" + difference, (-5 + tiny).ToString());
+    }
+
+    [Fact]
+    public void DifferenceDropsAllZeroChunksOnTop()
+    {
+      RealNumber big = N(65536) * 65536 * 65536 * 65536;
+      RealNumber one = (big + 1) - big;
+      Assert.Equal("00000001", one.ToString());
+      Assert.True(one == 1 && one < 2);
     }
   }
 }
