@@ -143,13 +143,16 @@ namespace MandelbrotLib
       int i = 0;
       // 最大长度
       int mal = 0;
-      uint decimertip = 0;
-      uint mod = 0;
-      uint rem = 0;
+      ulong decimertip = 0;
+      ulong mod = 0;
+      ulong rem = 0;
       // The sign of denom only sets the sign of the result; the digits always come from its
       // absolute value.
-      uint hd = (uint)Math.Abs(denom);
-      uint pow16 = 16;
+      ulong hd = (ulong)Math.Abs((long)denom);
+      // 1/1 has no fraction digits.
+      if ( hd == 1 )
+        return CreateByNumerator(denom);
+      ulong pow16 = 16;
       uint b16 = 0;
       bool minfd = false;
       bool hadcpdmerpart = false;
@@ -162,8 +165,8 @@ namespace MandelbrotLib
       // 小数有效位数（浮点表达式长度）
       int densize = decp * 8;
 
-      // Long division in base 16, one hex digit per pass; pow16 grows by 16 each pass, so large
-      // loop counts overflow uint.
+      // Long division in base 16, one hex digit per pass; pow16 and decimertip wrap around, but
+      // the remainder 16 * (16^i mod hd) they give always fits in a ulong.
       for ( i = 0 ; i < densize && !hadcpdmerpart ; i++ )
       {
         // 得到余数
@@ -187,7 +190,7 @@ namespace MandelbrotLib
           trailzerosofalltogether = i % 8;
           trailzerosofalltogether = 7 - trailzerosofalltogether;
           mod <<= trailzerosofalltogether * 4;
-          b16 |= mod;
+          b16 |= (uint)mod;
           // A full chunk is inserted at the front, because later digits are less significant and
           // the array runs low to high.
           if ( i % 8 == 7 )
@@ -266,6 +269,11 @@ namespace MandelbrotLib
 
     public int AbsCompareTo(RealNumber that)
     {
+      // A zero's chunks and point position are ignored.
+      if ( that.mSign == Sign.Zero )
+        return mSign == Sign.Zero ? 0 : 1;
+      if ( mSign == Sign.Zero )
+        return -1;
       return Compare(mChunks, that.mChunks, mDecimalPointPos, that.mDecimalPointPos, mEffeciveLength, that.mEffeciveLength);
     }
 
@@ -330,7 +338,7 @@ namespace MandelbrotLib
       // For example, 3 chunks with mDecimalPointPos 3 and decp 1 keep only the top chunk.
       int newecl = mEffeciveLength - head;
       if ( newecl < 0 )
-        return;
+        newecl = 0;
       uint[] newchunks = new uint[newecl];
       int j;
       for(j=head;j<mEffeciveLength;j++)

@@ -129,5 +129,30 @@ namespace MandelbrotLib.Tests
       Assert.Equal("00000001", one.ToString());
       Assert.True(one == 1 && one < 2);
     }
+
+    [Fact]
+    public void ReciprocalsOfOneAndOfLargeDivisors()
+    {
+      Assert.Equal("00000001", RealNumber.CreateByDenominator(1).ToString());
+      Assert.Equal("0000000a", (N(10) / 1).ToString());
+      Assert.Equal("-0000000a", N(10).Div(-1).ToString());
+      Assert.Equal(".00000008", RealNumber.CreateByDenominator(1 << 29).ToString());
+      Assert.Equal(".0000000e5109e685", RealNumber.CreateByDenominator(300000007, 2).ToString());
+      Assert.Equal("-.0000000200000004", RealNumber.CreateByDenominator(-2147483647, 2).ToString());
+      Assert.Equal(".00000054", (N(6) / 300000000).ToString());
+    }
+
+    [Fact]
+    public void ZeroComparesBySizeNotPosition()
+    {
+      RealNumber tiny = Tiny();
+      RealNumber dropped = Tiny();
+      // Every chunk lies below the one kept fraction chunk.
+      dropped.RoundTo(1);
+      Assert.True(dropped.IsZero);
+      Assert.Equal(0, dropped.AbsCompareTo(RealNumber.Zero));
+      Assert.True(RealNumber.Zero.AbsCompareTo(tiny) < 0);
+      Assert.True(tiny.AbsCompareTo(RealNumber.Zero) > 0);
+    }
   }
 }
