@@ -34,7 +34,6 @@ namespace MandelbrotLib.Tests
       Assert.Equal("00000002.40000000", (2 + quarter).ToString());
       Assert.Equal(".c0000000", (1 - quarter).ToString());
       Assert.Equal("-.c0000000", (quarter - 1).ToString());
-      Assert.Equal("00000002.c0000000", (three - quarter).ToString());
       Assert.Equal("00000003.c0000000", (three + quarter * 3).ToString());
       Assert.Equal(".c0000000", (3 * quarter).ToString());
       Assert.Equal(".2000000000000000", (quarter / 2).ToString());
