@@ -72,8 +72,8 @@ namespace MandelbrotLib
     public void Renorm()
     {
       uint v;
-      // Drops zero chunks from the top end and shrinks mEffeciveLength to match; an all-zero value
-      // becomes Sign.Zero with an empty array.
+      // Drops zero chunks from both ends, moving the point past those dropped from the bottom; an
+      // all-zero value becomes Sign.Zero with an empty array.
       int i = mEffeciveLength - 1;
       for ( ; i >= 0; i-- )
       {
@@ -84,7 +84,7 @@ namespace MandelbrotLib
       int j;
       for ( j = 0 ; j < i ; j++ )
       {
-        v = mChunks[i];
+        v = mChunks[j];
         if ( v != 0 )
           break;
       }
@@ -564,9 +564,10 @@ namespace MandelbrotLib
       if (mDecimalPointPos <= mEffeciveLength)
       {
         int i = mEffeciveLength - 1;
+        // A negative point position stands for zero chunks below the stored ones.
         for (; i >= mDecimalPointPos; i--)
         {
-          sb.Append(String.Format("{0:x8}", mChunks[i]));
+          sb.Append(i >= 0 ? String.Format("{0:x8}", mChunks[i]) : "00000000");
         }
         if (i >= 0)
         {
@@ -668,7 +669,15 @@ namespace MandelbrotLib
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      // Hashes the value as Equals sees it: zero chunks on either end are dropped first.
+      if (mSign == Sign.Zero)
+        return 0;
+      RealNumber r = Copy();
+      r.Renorm();
+      int h = (int)mSign * 31 + r.mDecimalPointPos;
+      for (int i = 0; i < r.mEffeciveLength; i++)
+        h = h * 31 + (int)r.mChunks[i];
+      return h;
     }
 
     public static bool operator ==(RealNumber a, RealNumber b)
