@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 
 namespace MandelbrotLib
@@ -15,11 +14,11 @@ namespace MandelbrotLib
     /// <summary>
     /// 0xFFFF, used to mask out the low 16 bits of a chunk.
     /// </summary>
-    protected const uint kMaxU16 = Byte.MaxValue << 8 | Byte.MaxValue;
+    protected const uint kMaxU16 = UInt16.MaxValue;
     /// <summary>
     /// 65536,两个uint16相乘
     /// </summary>
-    protected const uint kMaxU16P1 = (uint)kMaxU16 + 1;
+    protected const uint kMaxU16P1 = kMaxU16 + 1;
 
     /// <summary>
     /// Value = sum of mChunks[i] * 2^(32*(i - mDecimalPointPos)); index 0 is the least significant
@@ -242,7 +241,6 @@ namespace MandelbrotLib
       // Equal signs compare magnitudes, and the result is flipped for negatives, so -2 < -1.
       if ( mSign == that.mSign )
       {
-        i = 0;
         if ( mSign == Sign.Zero )
           // 两个都是0
           return 0;
