@@ -142,61 +142,60 @@ namespace MandelbrotLib
       int i = 0;
       // 最大长度
       int mal = 0;
-      ulong decimertip = 0;
-      ulong mod = 0;
+      ulong quotient = 0;
+      ulong digit = 0;
       ulong rem = 0;
       // The sign of denom only sets the sign of the result; the digits always come from its
       // absolute value.
-      ulong hd = (ulong)Math.Abs((long)denom);
+      ulong absdenom = (ulong)Math.Abs((long)denom);
       // 1/1 has no fraction digits.
-      if ( hd == 1 )
+      if ( absdenom == 1 )
         return CreateByNumerator(denom);
       ulong pow16 = 16;
-      uint b16 = 0;
-      bool minfd = false;
-      bool hadcpdmerpart = false;
+      uint chunk = 0;
+      bool foundnonzero = false;
+      bool exact = false;
       // 末尾（right side ）0的个数
       int trailzerocount = 0;
-      int trailzerosofalltogether = 0;
+      int shift = 0;
       // 累计添加
       List<uint> result = new List<uint>();
 
       // 小数有效位数（浮点表达式长度）
       int densize = decp * 8;
 
-      // Long division in base 16, one hex digit per pass; pow16 and decimertip wrap around, but
-      // the remainder 16 * (16^i mod hd) they give always fits in a ulong.
-      for ( i = 0 ; i < densize && !hadcpdmerpart ; i++ )
+      // Long division in base 16, one hex digit per pass; pow16 and quotient wrap around, but
+      // the remainder 16 * (16^i mod absdenom) they give always fits in a ulong.
+      for ( i = 0 ; i < densize && !exact ; i++ )
       {
         // 得到余数
-        rem = pow16 - decimertip * hd;
-        hadcpdmerpart = rem % hd == 0;
-        mod = rem / hd;
-        decimertip = (decimertip + mod) * 16;
+        rem = pow16 - quotient * absdenom;
+        exact = rem % absdenom == 0;
+        digit = rem / absdenom;
+        quotient = (quotient + digit) * 16;
         pow16 *= 16;
         // 通过计算得到非0个数，包含前置0
-        if ( mod != 0 )
+        if ( digit != 0 )
         {
           // 存在非0数
-          minfd = true;
+          foundnonzero = true;
         }
         // Digits are packed from the top nibble down, so digit i goes to nibble 7 - i%8 of the
         // current chunk. For denom 2: the first digit is 8, shifted 28 bits, giving 0x80000000 =
         // 0.5.
-        if ( minfd )
+        if ( foundnonzero )
         {
           // 找到第一个非0（不包含前置0）
-          trailzerosofalltogether = i % 8;
-          trailzerosofalltogether = 7 - trailzerosofalltogether;
-          mod <<= trailzerosofalltogether * 4;
-          b16 |= (uint)mod;
+          shift = (7 - i % 8) * 4;
+          digit <<= shift;
+          chunk |= (uint)digit;
           // A full chunk is inserted at the front, because later digits are less significant and
           // the array runs low to high.
           if ( i % 8 == 7 )
           {
-            result.Insert(0, b16);
+            result.Insert(0, chunk);
             mal = result.Count;
-            b16 = 0;
+            chunk = 0;
           }
         }
         else
@@ -207,9 +206,9 @@ namespace MandelbrotLib
         }
       }
       // A partly filled last chunk is kept, with its low nibbles left as zero.
-      if ( b16 != 0 )
+      if ( chunk != 0 )
       {
-        result.Insert(0, b16);
+        result.Insert(0, chunk);
         mal = result.Count;
       }
       RealNumber r = new RealNumber();
