@@ -842,17 +842,15 @@ namespace MandelbrotLib
       // 短的小数部分
       int lowdecpartlength = 0;
       // 整数部分长的数组
-      uint[] highengpartarray = null;
-      // 整数部分短的数组位置
-      uint[] lowenpartarray = null;
-      int lowenendpos = 0;
+      uint[] highintpartarray = null;
+      // The array with fewer fraction chunks, and where the lower top lies in highintpartarray
+      uint[] lowdecpartarray = null;
+      int lowintendpos = 0;
       // 整数数组大小
       int len_a_ie = ecla - deca;
       int len_b_ie = eclb - decb;
-      // 整数部分添加后的结尾
-      int endaddedie, endlongie;
-      // 小数部分
-      int endaddeddec, endlongdec;
+      // Top ends of a and b, and the lower and higher of the two
+      int enda, endb, endlow, endhigh;
 
       // The operand with more fraction chunks supplies the low chunks that have nothing to be
       // added to.
@@ -863,67 +861,67 @@ namespace MandelbrotLib
         highdecpartarray = b;
         lowdecpartlength = decb - deca;
         // 整数部分叠加相同部分的循环数组
-        lowenpartarray = a;
+        lowdecpartarray = a;
       }
       else if (deca > decb)
       {
         decr = deca;
         highdecpartarray = a;
         lowdecpartlength = deca - decb;
-        lowenpartarray = b;
+        lowdecpartarray = b;
       }
       else
       {
         decr = deca;
         highdecpartarray = a;
         lowdecpartlength = 0;
-        lowenpartarray = b;
+        lowdecpartarray = b;
       }
 
       // These are the chunk index just past each operand's top chunk, measured in the result's
       // alignment.
-      endaddedie = len_a_ie + decr;
-      endaddeddec = len_b_ie + decr;
-      if (endaddedie < endaddeddec)
+      enda = len_a_ie + decr;
+      endb = len_b_ie + decr;
+      if (enda < endb)
       {
-        endlongdec = endaddeddec;
-        endlongie = endaddedie;
-        eclr = endaddeddec;
+        endhigh = endb;
+        endlow = enda;
+        eclr = endb;
         // An all-ones top chunk may carry out, so one more chunk is reserved for the result.
         if (b[eclb - 1] == kMaxU32)
           eclr++;
         // 最后的一个需要进位
-        highengpartarray = b;
-        lowenendpos = eclb - (endaddeddec - endaddedie);
+        highintpartarray = b;
+        lowintendpos = eclb - (endb - enda);
       }
-      else if (endaddedie > endaddeddec)
+      else if (enda > endb)
       {
-        endlongdec = endaddedie;
-        endlongie = endaddeddec;
-        eclr = endaddedie;
+        endhigh = enda;
+        endlow = endb;
+        eclr = enda;
         if (a[ecla - 1] == kMaxU32)
           eclr++;
-        highengpartarray = a;
-        lowenendpos = ecla - (endaddedie - endaddeddec);
+        highintpartarray = a;
+        lowintendpos = ecla - (enda - endb);
       }
       else
       {
         // 同
-        endlongie = endlongdec = endaddedie;
-        eclr = endaddedie;
+        endlow = endhigh = enda;
+        eclr = enda;
         {
           // 溢出后面需要进位，需要单独判断处理
           // 上述3种情况是可以简化计算的，即在循环条件中进行判断
-          uint a16 = a[ecla - 1];
-          uint b16 = b[eclb - 1];
-          uint oad16 = 0;
-          uint one16 = a16 + 0x1;
-          if (one16 < a16)
-            oad16 = 1;
-          uint ad16 = b16 + one16;
-          if (ad16 < b16)
-            oad16 = 1;
-          if (oad16 == 1)
+          uint atop = a[ecla - 1];
+          uint btop = b[eclb - 1];
+          uint overflow = 0;
+          uint aplus1 = atop + 0x1;
+          if (aplus1 < atop)
+            overflow = 1;
+          uint sum = btop + aplus1;
+          if (sum < btop)
+            overflow = 1;
+          if (overflow == 1)
           {
             eclr++;
           }
@@ -936,7 +934,7 @@ namespace MandelbrotLib
       // 先放入前面较长部分
       {
         // <0部分
-        for (; i < lowdecpartlength && i < endlongie; i++)
+        for (; i < lowdecpartlength && i < endlow; i++)
         {
           result[i] = highdecpartarray[i];
         }
@@ -947,10 +945,10 @@ namespace MandelbrotLib
         // 指向较短部分
         int sai = 0;
         // 正数部分相同的长度相加
-        for (; i < endlongie; i++)
+        for (; i < endlow; i++)
         {
           va = highdecpartarray[i];
-          vb = lowenpartarray[sai];
+          vb = lowdecpartarray[sai];
           // Carry is detected by unsigned wraparound: a sum smaller than an addend means it
           // overflowed.
           vret = vb + carry;
@@ -968,17 +966,17 @@ namespace MandelbrotLib
       // 不同部分
       {
         // Zero chunks between the operands when they do not overlap.
-        for (; lowenendpos < 0; i++)
+        for (; lowintendpos < 0; i++)
         {
           result[i] = carry;
           carry = 0;
-          lowenendpos++;
+          lowintendpos++;
         }
         // >0部分
-        int sai = lowenendpos;
-        for (; i < endlongdec; i++)
+        int sai = lowintendpos;
+        for (; i < endhigh; i++)
         {
-          vb = highengpartarray[sai];
+          vb = highintpartarray[sai];
           vret = vb + carry;
           carry = 0;
           if (vret < vb)
