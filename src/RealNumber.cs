@@ -1200,29 +1200,29 @@ namespace MandelbrotLib
       uint sma, smb, mulv;
       // The product of ecla and eclb chunks needs at most ecla + eclb chunks.
       result = new uint[mul_h];
-      int r_e_a = 0, r_e_b;
+      int eclr = 0, ecladded;
       for( int ia16 = 0 ; ia16 < lna16 ; ia16++ )
       {
         for( int ib16 = 0 ; ib16 < lnb16 ; ib16++ )
         {
-          int ir32 = ia16 >> 1;
+          int ia32 = ia16 >> 1;
           int ib32 = ib16 >> 1;
           if ( (ia16 & 1) == 1)
-            sma = a[ir32] >> 16;
+            sma = a[ia32] >> 16;
           else
-            sma = a[ir32] & kMaxU16;
+            sma = a[ia32] & kMaxU16;
           if ( (ib16 & 1) == 1 )
             smb = b[ib32] >> 16;
           else
             smb = b[ib32] & kMaxU16;
           mulv = sma * smb;
           // Halves at 16-bit positions ia16 and ib16 give a product at position ia16 + ib16.
-          r_e_b = AddValue(ref result, mulv, ia16 + ib16);
-          if ( r_e_a < r_e_b )
-            r_e_a = r_e_b;
+          ecladded = AddValue(ref result, mulv, ia16 + ib16);
+          if ( eclr < ecladded )
+            eclr = ecladded;
         }
       }
-      return r_e_a;
+      return eclr;
     }
     
     #endregion
